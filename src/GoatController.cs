@@ -231,7 +231,7 @@ public class GoatController : MonoBehaviour
 			// 0.02 = 2000 per step for the goat, and 200 * 0.02 = 4 for the ragdoll.
 			rig.AddForce(Vector3.down * Time.deltaTime * jumpForce);
 		} else if (!IsGrounded() && transform.position.y > 1.95f && state != GoatState.kGoatStateExploding && state != GoatState.kGoatStateExplodingDown) {
-			rig.velocity = new Vector3(rigidbody.velocity.x, -10, rigidbody.velocity.z);
+			rig.velocity = new Vector3(rig.velocity.x, -10, rig.velocity.z);
 		}
 		else if (state == GoatState.kGoatStateExplodingDown)
 		{
@@ -374,7 +374,7 @@ public class GoatController : MonoBehaviour
 			)
 		{
 			float delay = PlayAnimation(7);
-			
+			state = GoatState.kGoatStateAttack;
 			StartCoroutine(GetBackToNormal(delay));
 			
 		}
@@ -590,12 +590,6 @@ public class GoatController : MonoBehaviour
 		{
 			score = 4;
 			object_name = "Lumber";
-			SoundManager.SharedController().PlayWoodSound();
-		}
-		else if (name.Contains("Pumpkin"))
-		{
-			score = 2;
-			object_name = "Pumpkin";
 			SoundManager.SharedController().PlayWoodSound();
 		}
 		else if (name.Contains("Watermelon"))
@@ -977,11 +971,11 @@ public class GoatController : MonoBehaviour
 		if (state != GoatState.kGoatStateExploding && state != GoatState.kGoatStateExplodingDown
 			&& state != GoatState.kGoatStateDeath && state != GoatState.kGoatStateDying)
 		{
-			// The state is set to Idle first so that Run passes its own check and resumes movement
-			// at zero speed.
-			state = GoatState.kGoatStateIdle;
 			{
 				if (GameController.SharedController().isUsingControls) {
+					// The state is set to Idle first so that Run passes its own check and resumes movement
+					// at zero speed.
+					state = GoatState.kGoatStateIdle;
 					Run(Vector2.zero);
 				} else {
 					BecomeIdle();
