@@ -41,9 +41,9 @@ public static class Scene
 			controller.effects[i] = Child(effects[i], goat, Vector3.zero);
 		}
 		
-		GameObject game = new GameObject("GameController");
-		game.AddComponent<GameController>().explosionEffect = new GameObject("ExplosionEffect");
-		game.GetComponent<GameController>().explosionEffect.SetActive(false);
+		GameObject explosion = new GameObject("ExplosionEffect");
+		explosion.SetActive(false);
+		new GameObject("GameController").AddComponent<GameController>().explosionEffect = explosion;
 		
 		GameObject sound = new GameObject("SoundManager");
 		sound.AddComponent<AudioSource>();
