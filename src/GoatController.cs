@@ -47,6 +47,7 @@ public class GoatController : MonoBehaviour
 	[HideInInspector] public bool hasDied;
 	
 	private bool hasStoodUp;
+	private int idleChain;
 	private Vector2 movingVec = Vector2.zero;
 
 	void Awake()
@@ -170,7 +171,7 @@ public class GoatController : MonoBehaviour
 		// The goat gets 100000; the ragdoll gets 200 below.
 		float jumpForce = 100000;
 		
-		if (hasDied) {
+		if (hasDied || rigidbody == null) {
 			rig = ragdollBack.rigidbody;
 			ridigBody = ragdollBack.transform;
 			jumpForce = 200;
@@ -302,9 +303,10 @@ public class GoatController : MonoBehaviour
 	
 	IEnumerator PlayNextIdle (float delay, bool shouldComplete)
 	{
+		int chain = idleChain;
 		yield return new WaitForSeconds(delay);
 		
-		if (state == GoatState.kGoatStateIdle)
+		if (state == GoatState.kGoatStateIdle && chain == idleChain)
 		{
 			if (shouldComplete)
 			{
@@ -320,9 +322,10 @@ public class GoatController : MonoBehaviour
 	}
 	IEnumerator SwitchIdleAnimation (float delay)
 	{
+		int chain = idleChain;
 		yield return new WaitForSeconds(delay);
 		
-		if (state == GoatState.kGoatStateIdle)
+		if (state == GoatState.kGoatStateIdle && chain == idleChain)
 		{
 			
 			ChangeAnimation();
@@ -357,7 +360,9 @@ public class GoatController : MonoBehaviour
 			}
 				
 			float delay = PlayAnimation(animationNumber);
-			// This starts a chain of idle clips that lasts only while the state stays Idle.
+			// This starts a chain of idle clips that lasts only while the state stays Idle, and ends
+			// any chain started before it.
+			idleChain++;
 			StartCoroutine(PlayNextIdle(delay, shouldComplete));
 		}
 	}
@@ -370,7 +375,7 @@ public class GoatController : MonoBehaviour
 		// not restarted.
 		if (state != GoatState.kGoatStateAttack
 			&& state != GoatState.kGoatStateDeath && state != GoatState.kGoatStateDying
-			&& state != GoatState.kGoatStateExploding && !hasDied
+			&& state != GoatState.kGoatStateExploding && state != GoatState.kGoatStateExplodingDown && !hasDied
 			)
 		{
 			float delay = PlayAnimation(7);
@@ -922,8 +927,8 @@ public class GoatController : MonoBehaviour
 			// follow.
 			Camera.main.transform.parent = transform.parent;
 			Camera.main.GetComponent<CameraScript>().SetupForRagdoll(ragdollBack.transform);
-			// hasDied is set only after the wait, so FixedUpdate keeps using the goat's own values
-			// until then.
+			// hasDied is set only after the wait, so FixedUpdate steers as before until then, but it
+			// already moves the ragdoll, as the goat's own rigidbody is gone.
 			StartCoroutine(DieComplete(0.0001f));
 		}
 	}

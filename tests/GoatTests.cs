@@ -143,12 +143,11 @@ public class GoatTests
 	public void DeadGoatInTheAirDropsItsRagdoll()
 	{
 		Scene.Load("GamePlayScene2");
-		goat.gameObject.SendMessage("Die");
-		EngineLoop.Wait(0.1f);
 		goat.transform.position = new Vector3(100, 5, 50);
+		goat.gameObject.SendMessage("Die");
 		float y = goat.ragdollBack.transform.position.y;
-		EngineLoop.Wait(0.02f);
-		Assert.True(goat.ragdollBack.transform.position.y < y - 0.1f);
+		EngineLoop.Wait(0.1f);
+		Assert.True(goat.ragdollBack.transform.position.y < y - 0.5f);
 	}
 
 	[Theory]
