@@ -167,17 +167,17 @@ public class GoatController : MonoBehaviour
 	void FixedUpdate()
 	{
 		Rigidbody rig = null;
-		Transform ridigBody = null;
+		Transform rigTransform = null;
 		// The goat gets 100000; the ragdoll gets 200 below.
 		float jumpForce = 100000;
 		
 		if (hasDied || rigidbody == null) {
 			rig = ragdollBack.rigidbody;
-			ridigBody = ragdollBack.transform;
+			rigTransform = ragdollBack.transform;
 			jumpForce = 200;
 		} else {
 			rig = rigidbody;
-			ridigBody = transform;
+			rigTransform = transform;
 		}
 
 		if (state == GoatState.kGoatStateWalking || state == GoatState.kGoatStateRunning || state == GoatState.kGoatStateAttack)
@@ -211,7 +211,7 @@ public class GoatController : MonoBehaviour
 			// directly and drops to zero when Run or Walk passes zero.
 			rig.velocity = forward * movingVec.y;
 			// movingVec.x is a turn rate in degrees per second.
-			ridigBody.Rotate(0, movingVec.x * Time.deltaTime, 0);
+			rigTransform.Rotate(0, movingVec.x * Time.deltaTime, 0);
 		}
 		else if (state == GoatState.kGoatStateExploding)
 		{
