@@ -922,7 +922,7 @@ public class GoatController : MonoBehaviour
 			shadow.SetActive(false);
 			// From here on the goat has no rigidbody of its own.
 			Destroy(rigidbody);
-			gameObject.GetComponent<CapsuleCollider>().enabled = false;
+			capsule.enabled = false;
 			// The camera is detached so that it is not dragged around by the transform it should
 			// follow.
 			Camera.main.transform.parent = transform.parent;
