@@ -976,15 +976,13 @@ public class GoatController : MonoBehaviour
 		if (state != GoatState.kGoatStateExploding && state != GoatState.kGoatStateExplodingDown
 			&& state != GoatState.kGoatStateDeath && state != GoatState.kGoatStateDying)
 		{
-			{
-				if (GameController.SharedController().isUsingControls) {
-					// The state is set to Idle first so that Run passes its own check and resumes movement
-					// at zero speed.
-					state = GoatState.kGoatStateIdle;
-					Run(Vector2.zero);
-				} else {
-					BecomeIdle();
-				}
+			if (GameController.SharedController().isUsingControls) {
+				// The state is set to Idle first so that Run passes its own check and resumes movement
+				// at zero speed.
+				state = GoatState.kGoatStateIdle;
+				Run(Vector2.zero);
+			} else {
+				BecomeIdle();
 			}
 		}
 		
